@@ -2093,6 +2093,17 @@ namespace Server {
       public const string ROBOT_OPERATION_INFORMATION_GET = "robot_operation_information_get";
       public const string ROM_MEMORY_TEST = "rom_memory_test";
     }
+    /// <summary>
+    /// Message ids sent to the mainboard. They follow the order of ApiMessageIdNames counted from
+    /// 1; Software_Version_Burn is the first id after the named ones.
+    /// </summary>
+    public enum API_Device_To_Mainboard_Messages {
+      Telemetry = 2,
+      Bit = 3,
+      Dummy = 5,
+      Eeprom_string_get = 9,
+      Software_Version_Burn = 35
+    }
     #endregion
     public static readonly string[] Operation_stop_reason_type_name = new string[] {
         "None",

@@ -249,7 +249,7 @@ namespace Server
         public static bool Set_garden_parameters(AteAPI.GardenType garden_type, AteAPI.GardenLength garden_length, AteAPI.WireThickness wire_thicknes = AteAPI.WireThickness.One_ohm, bool open = true)
         {
             if (Ate_api == null) return false;
-            bool status = Ate_api.Ate_config_garden(garden_type,garden_length,wire_thicknes,true);
+            bool status = Ate_api.Ate_config_garden(garden_type,garden_length,wire_thicknes,open);
             return status;
         }
         public static bool Motor_parameters(AteAPI.MotorDirection Motor_left_direction, AteAPI.MotorDirection motor_right_direction, int Left_pwm, int Right_pwm)

@@ -12,7 +12,6 @@ using System.Threading.Tasks;
 using System.Data;
 using System.Linq;
 using Newtonsoft.Json;
-using Atlassian.Jira;
 using Server.Events;
 using Server;
 using System.IO.Compression;
@@ -21,14 +20,158 @@ namespace Server
 {
     public static partial class Manager
     {
+        #region Fields
+        /// <summary>
+        /// The front end listens here for everything that Publish sends.
+        /// </summary>
+        public static event Action<object> Event_published;
+
+        public static GlobalVariables.ProjectType Project_type = GlobalVariables.ProjectType.Robotools;
+        public static string App_version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
+        public static bool Network_connection;
+        public static bool Remote_sql_server_connection;
+        public static DatabaseAPI Database_api;
+        public static List<GlobalVariables.DbTablesType> Db_tables;
+        public static List<GlobalVariables.LocalDatabaseBackupType> Remote_sql_server_tables_to_backup = new List<GlobalVariables.LocalDatabaseBackupType>();
+        public static RobotAPI Robot_api;
+        public static GlobalVariables.RobotConfigurationInfo Robot_info = new GlobalVariables.RobotConfigurationInfo();
+        public static bool Robot_connection_enable;
+        public static AteAPI Ate_api;
+        public static DockingStationAPI Docking_station_api;
+        public static bool Ble_dongle_driver_install;
+
+        // Times in milliseconds.
+        public const int SHORT_TIME_FOR_ROBOT_RESPONSE = 200;
+        public const int LONG_TIME_FOR_ROBOT_RESPONSE = 1000;
+        public const int ROBOT_CHECK_CONNECTION_ROBOT_DISCONNECTED_DEFAULT_TIME = 1000;
+        public const int ROBOT_GET_MESSAGES_DEFAULT_TIME = 1000;
+        #endregion Fields
+
         #region Methods
+        #region Events and log
+        public static void Publish(object published_event)
+        {
+            Event_published?.Invoke(published_event);
+        }
+
+        public static void Send_notifications(string message)
+        {
+            Publish(new UserNotificationEvent(message, "", "", "", false, ""));
+        }
+
+        /// <summary>
+        /// Logs the exception in one line. It never throws, because it is called from catch
+        /// blocks.
+        /// </summary>
+        public static void Catch_exception(Exception exception, string function_name = "", int line = 0, string description = "")
+        {
+            try
+            {
+                Add_line_to_log_file("Exception", function_name + " (" + line + ") " + description + ": " + exception.Message);
+            }
+            catch (Exception) { }
+        }
+
+        /// <summary>
+        /// Appends a time-stamped line to the day's file in the Logs folder of the project type's
+        /// local folder. Logging must never stop the caller, so a failure to write is ignored.
+        /// </summary>
+        public static void Add_line_to_log_file(string title, string text)
+        {
+            try
+            {
+                string local_folder = Project_type == GlobalVariables.ProjectType.Robotest ? GlobalVariables.ROBOTESTS_LOCAL_FOLDER :
+                    Project_type == GlobalVariables.ProjectType.Devtools ? GlobalVariables.RNDTOOLS_LOCAL_FOLDER : GlobalVariables.ROBOTOOLS_LOCAL_FOLDER;
+                string logs_folder = local_folder + GlobalVariables.LOGS_FOLDER_NAME;
+                Directory.CreateDirectory(logs_folder);
+                File.AppendAllText(logs_folder + DateTime.Now.ToString("yyyy-MM-dd") + ".txt", DateTime.Now.ToString("HH:mm:ss.fff") + " " + title + " - " + text + Environment.NewLine);
+            }
+            catch (Exception) { }
+        }
+        #endregion Events and log
+
+        #region Bit
+        /// <summary>
+        /// Collects the numbers of the set error bits and the texts of the set error and warning
+        /// bits for the robot's type, then publishes the whole result.
+        /// </summary>
+        public static void Test_result_handler(int bit_test_id, List<string> param_names, List<int> param_values, long test_errors, long test_warnings, bool test_performed, GlobalVariables.TestCommandType test_command = null, string response_time = "", GlobalVariables.TestType test = null, List<int> bit_output_values = null)
+        {
+            GlobalVariables.Bit_test_errors_bit = new List<int>();
+            GlobalVariables.Bit_errors_messages = new List<string>();
+            GlobalVariables.Bit_warnings_messages = new List<string>();
+            for (int bit = 0; bit < 64; bit++)
+            {
+                if ((test_errors >> bit & 1) == 1)
+                {
+                    GlobalVariables.Bit_test_errors_bit.Add(bit);
+                    GlobalVariables.Bit_errors_messages.Add(Bit_error_message(bit_test_id, bit) ?? "Error bit " + bit);
+                }
+                if ((test_warnings >> bit & 1) == 1)
+                    GlobalVariables.Bit_warnings_messages.Add(Bit_error_message(bit_test_id, bit) ?? "Warning bit " + bit);
+            }
+            Publish(new TestResultEvent(bit_test_id, param_names, param_values, test_errors, test_warnings, test_performed, test_command, response_time, test, bit_output_values, GlobalVariables.Bit_errors_messages, GlobalVariables.Bit_warnings_messages));
+        }
+
+        /// <summary>
+        /// The message of the BIT for this robot type and bit number, or null when the table has
+        /// none.
+        /// </summary>
+        private static string Bit_error_message(int bit_test_id, int bit)
+        {
+            return GlobalVariables.Bit_error_messages_table?.Find(message => message.Bit_id == bit_test_id && message.robot_type == (int)Robot_info.Robot_type && message.error_bit_number == bit)?.message;
+        }
+        #endregion Bit
+
+        #region Robot
+        public static bool Robot_dummy(int timeout)
+        {
+            throw new NotImplementedException();
+        }
+
+        public static bool Get_robot_telemetry()
+        {
+            throw new NotImplementedException();
+        }
+
+        public static bool Wait_for_robot_response(bool show_message, int timeout)
+        {
+            throw new NotImplementedException();
+        }
+
+        public static void Robot_enable_periodic_communication(bool enable, int delay)
+        {
+            throw new NotImplementedException();
+        }
+        #endregion Robot
+
+        #region Files
+        /// <summary>
+        /// Extracts every entry of the zip into the folder, overwriting the files already there.
+        /// </summary>
+        public static void Extract_zip_file(string zip_path, string folder)
+        {
+            using (ZipArchive archive = ZipFile.OpenRead(zip_path))
+            {
+                foreach (ZipArchiveEntry entry in archive.Entries)
+                {
+                    string destination = Path.Combine(folder, entry.FullName);
+                    Directory.CreateDirectory(Path.GetDirectoryName(destination));
+                    // Entries without a name are folders.
+                    if (entry.Name != "")
+                        entry.ExtractToFile(destination, true);
+                }
+            }
+        }
+        #endregion Files
+
         #region Burn
         /// <summary>
         /// Flashes firmware for the given robot model and reports the outcome only through
         /// published events and the log file; failures are caught here and never thrown to the
         /// caller.
         /// </summary>
-        private static async Task Burn_new_software_verion(GlobalVariables.RobotType robot_type, string baud_rate, string path, string com_port = null, bool verify = false)
+        public static async Task Burn_new_software_verion(GlobalVariables.RobotType robot_type, string baud_rate, string path, string com_port = null, bool verify = false)
         {
             // The chosen baud rate is persisted before any port work, so it is remembered even if
             // the burn later fails.
@@ -306,6 +449,11 @@ namespace Server
         #endregion Burn
 
         #region SQL Server Database Methods
+        public static bool Sql_server_connect()
+        {
+            throw new NotImplementedException();
+        }
+
         /// <summary>
         /// Calls dbo.usp_GetTest for this client. It runs only when a remote SQL Server connection
         /// exists, and its result and any error are thrown away.
@@ -421,7 +569,7 @@ namespace Server
                         DataRow row = SQL_testing_table_type.TVP_test.NewRow();
                         row["TestName"] = test.Test_name;
                         row["RobotType"] = test.Robot_type.GetHashCode();
-                        row["RobotConfiguration"] = test.Robot_configuration;
+                        row["RobotConfiguration"] = string.Concat(test.Robot_configuration.Select(configuration => configuration + ","));
                         row["RequiredLoops"] = test.Required_loops;
                         row["RequiredTime"] = test.Required_time;
                         row["SoftwareReleaseID"] = test.Software_release_id;

@@ -1,4 +1,3 @@
-using GPIOF_API;
 using System.Collections.Generic;
 using System.Linq;
 using static Server.GlobalFunctions;
