@@ -31,7 +31,21 @@ namespace Server
         public static bool Network_connection;
         public static bool Remote_sql_server_connection;
         public static DatabaseAPI Database_api;
-        public static List<GlobalVariables.DbTablesType> Db_tables;
+        /// <summary>
+        /// The tables loaded at start, in load order: the BIT table before the tables that look
+        /// up its tests, and the tests before their devices and commands.
+        /// </summary>
+        public static List<GlobalVariables.DbTablesType> Db_tables = new List<GlobalVariables.DbTablesType>
+        {
+            new GlobalVariables.DbTablesType(GlobalVariables.SQL_SERVER_TESTING, GlobalVariables.SQL_SERVER_TABLE_NAME_TESTING_BIT, Insert_bit_table_to_list),
+            new GlobalVariables.DbTablesType(GlobalVariables.SQL_SERVER_TESTING, GlobalVariables.SQL_SERVER_TABLE_NAME_TESTING_BIT_INPUT_PARAM, Insert_bit_input_param_table_to_list_new),
+            new GlobalVariables.DbTablesType(GlobalVariables.SQL_SERVER_TESTING, GlobalVariables.SQL_SERVER_TABLE_NAME_TESTING_BIT_OUTPUT_PARAM, Insert_bit_output_param_table_to_list_new),
+            new GlobalVariables.DbTablesType(GlobalVariables.SQL_SERVER_TESTING, GlobalVariables.SQL_SERVER_TABLE_NAME_TESTING_BIT_ERROR_MESSAGES, Insert_bit_error_messages_table_to_list_new),
+            new GlobalVariables.DbTablesType(GlobalVariables.SQL_SERVER_TESTING, GlobalVariables.SQL_SERVER_TABLE_NAME_TESTING_TEST, Insert_tests_type_table_to_list_new),
+            new GlobalVariables.DbTablesType(GlobalVariables.SQL_SERVER_TESTING, GlobalVariables.SQL_SERVER_TABLE_NAME_TESTING_TEST_DEVICE, Insert_test_devices_table_to_list_new),
+            new GlobalVariables.DbTablesType(GlobalVariables.SQL_SERVER_TESTING, GlobalVariables.SQL_SERVER_TABLE_NAME_TESTING_TEST_COMMAND, Insert_test_commands_table_to_list_new,
+                new List<string> { GlobalVariables.SQL_SERVER_TEST_COMMANDS_TESTING_TABLE_COLUMN_TEST_ID, GlobalVariables.SQL_SERVER_TEST_COMMANDS_TESTING_TABLE_COLUMN_COMMAND_ID })
+        };
         public static List<GlobalVariables.LocalDatabaseBackupType> Remote_sql_server_tables_to_backup = new List<GlobalVariables.LocalDatabaseBackupType>();
         public static RobotAPI Robot_api;
         public static GlobalVariables.RobotConfigurationInfo Robot_info = new GlobalVariables.RobotConfigurationInfo();
@@ -449,9 +463,29 @@ namespace Server
         #endregion Burn
 
         #region SQL Server Database Methods
+        /// <summary>
+        /// The start of the database part: connects to the main server or else to a backup, then
+        /// loads the Db_tables. False when no server answers.
+        /// </summary>
         public static bool Sql_server_connect()
         {
-            throw new NotImplementedException();
+            string catalog = Project_type == GlobalVariables.ProjectType.Robotest ? GlobalVariables.SQL_SERVER_ROBOTESTS :
+                Project_type == GlobalVariables.ProjectType.Devtools ? GlobalVariables.SQL_SERVER_RNDTOOLS : GlobalVariables.SQL_SERVER_ROBOTOOLS;
+            foreach (string dns_path in new[] { GlobalVariables.SQL_SERVER_DNS_MAIN, GlobalVariables.SQL_SERVER_DNS_BACKUP1, GlobalVariables.SQL_SERVER_DNS_BACKUP2 })
+            {
+                Database_api = new API.SqlAPI(new GlobalVariables.SqlParamType(dns_path, "", GlobalVariables.SQL_CLIENT_USERNAME, GlobalVariables.SQL_CLIENT_PASSWORD, GlobalVariables.SQL_SERVER_PORT, catalog));
+                if (Database_api.Connect("3"))
+                {
+                    Remote_sql_server_connection = true;
+                    Network_connection = true;
+                    Add_line_to_log_file("Sql Server Connection", dns_path);
+                    Sql_server_get_tables(Database_api);
+                    return true;
+                }
+            }
+            Remote_sql_server_connection = false;
+            Network_connection = false;
+            return false;
         }
 
         /// <summary>

@@ -14,10 +14,7 @@ namespace Server.Tests
     {
         private static DataTable Table(params (string name, Type type)[] columns)
         {
-            DataTable table = new DataTable();
-            foreach ((string name, Type type) in columns)
-                table.Columns.Add(name, type);
-            return table;
+            return Tables.Table("", columns);
         }
 
         private static DataTable Bit_header_table(params (string name, Type type)[] more_columns)

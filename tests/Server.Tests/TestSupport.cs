@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using Server;
 using Xunit;
@@ -34,6 +35,17 @@ namespace Server.Tests
         public void Dispose()
         {
             Manager.Event_published -= Collect;
+        }
+    }
+
+    public static class Tables
+    {
+        public static DataTable Table(string name, params (string name, Type type)[] columns)
+        {
+            DataTable table = new DataTable(name);
+            foreach ((string column_name, Type type) in columns)
+                table.Columns.Add(column_name, type);
+            return table;
         }
     }
 
