@@ -38,5 +38,16 @@ namespace Server.Properties
             get { return (bool)this["Ble_dongle_driver_install"]; }
             set { this["Ble_dongle_driver_install"] = value; }
         }
+
+        /// <summary>
+        /// The ERP service's robot data address; the serial number is appended to it.
+        /// </summary>
+        [UserScopedSetting]
+        [DefaultSettingValue("http://testersmain.synodor.com/RobotData?serial=")]
+        public string Priority_url
+        {
+            get { return (string)this["Priority_url"]; }
+            set { this["Priority_url"] = value; }
+        }
     }
 }
