@@ -1,4 +1,3 @@
-using System;
 using static Server.GlobalVariables;
 
 namespace Server
@@ -18,17 +17,20 @@ namespace Server
 
         public DockingStationAPI(ConnectionType connection_type, string port)
         {
-            throw new NotImplementedException();
+            Communication_device = new CommunicationDevice(connection_type, port);
         }
 
+        /// <summary>
+        /// The docking station answers with its signal type as the first word of Response_info.
+        /// </summary>
         public bool Get_docking_station_parameters()
         {
-            throw new NotImplementedException();
+            return Communication_device.Request(1, null, Response_info, Manager.LONG_TIME_FOR_ROBOT_RESPONSE);
         }
 
         public bool Set_signal_type(WireSignalType wire_signal)
         {
-            throw new NotImplementedException();
+            return Communication_device.Request(2, new[] { (byte)wire_signal }, Response_info, Manager.LONG_TIME_FOR_ROBOT_RESPONSE);
         }
     }
 }

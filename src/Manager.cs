@@ -138,24 +138,56 @@ namespace Server
         #endregion Bit
 
         #region Robot
+        private static System.Threading.Timer Robot_periodic_timer;
+
+        /// <summary>
+        /// True when the robot answers a Dummy message within the timeout.
+        /// </summary>
         public static bool Robot_dummy(int timeout)
         {
-            throw new NotImplementedException();
+            return Robot_api.Robot_send_api_message(GlobalVariables.API_Device_To_Mainboard_Messages.Dummy, null, timeout);
         }
 
+        /// <summary>
+        /// The robot's telemetry words land in Robot_api.Response_info[2].
+        /// </summary>
         public static bool Get_robot_telemetry()
         {
-            throw new NotImplementedException();
+            return Robot_api.Robot_send_api_message(GlobalVariables.API_Device_To_Mainboard_Messages.Telemetry, null);
         }
 
+        /// <summary>
+        /// Sends Dummy messages until the robot answers or the time is up, for a robot that may
+        /// still be starting.
+        /// </summary>
         public static bool Wait_for_robot_response(bool show_message, int timeout)
         {
-            throw new NotImplementedException();
+            DateTime end_time = DateTime.Now.AddMilliseconds(timeout);
+            do
+            {
+                if (Robot_dummy(SHORT_TIME_FOR_ROBOT_RESPONSE))
+                    return true;
+            } while (DateTime.Now < end_time);
+            if (show_message)
+                Send_notifications("There is no response from the robot.");
+            return false;
         }
 
+        /// <summary>
+        /// Reads the telemetry every ROBOT_GET_MESSAGES_DEFAULT_TIME, starting after delay ms,
+        /// until it is called with false.
+        /// </summary>
         public static void Robot_enable_periodic_communication(bool enable, int delay)
         {
-            throw new NotImplementedException();
+            Robot_periodic_timer?.Dispose();
+            Robot_periodic_timer = null;
+            if (enable)
+                Robot_periodic_timer = new System.Threading.Timer(state =>
+                {
+                    // An exception on the timer's thread would end the program.
+                    try { Get_robot_telemetry(); }
+                    catch (Exception e) { Catch_exception(e, "Robot_enable_periodic_communication"); }
+                }, null, delay, ROBOT_GET_MESSAGES_DEFAULT_TIME);
         }
         #endregion Robot
 

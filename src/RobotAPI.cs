@@ -1,4 +1,3 @@
-using System;
 using System.Text;
 using static Server.GlobalVariables;
 
@@ -35,14 +34,38 @@ namespace Server
             Communication_device = new CommunicationDevice(connection_type, port_name);
         }
 
+        /// <summary>
+        /// Sends the message and hands every packet that comes back to Analyze_incoming_message,
+        /// until the robot's answer to this message. False when it does not answer in time.
+        /// </summary>
         public bool Robot_send_api_message(API_Device_To_Mainboard_Messages message, byte[] data, int timeout = Manager.SHORT_TIME_FOR_ROBOT_RESPONSE)
         {
-            throw new NotImplementedException();
+            if (!Communication_device.Send_api_message((byte)message, data))
+                return false;
+            for (byte[] packet = Communication_device.Receive(timeout); packet != null; packet = Communication_device.Receive(timeout))
+            {
+                Analyze_incoming_message(packet);
+                if (packet[COM_PACKET_INDEX_MESSAGE_ID] == (byte)message)
+                    return true;
+            }
+            return false;
         }
 
         public void Analyze_incoming_message(byte[] packet)
         {
-            throw new NotImplementedException();
+            int message_id = packet[COM_PACKET_INDEX_MESSAGE_ID];
+            switch ((API_Device_To_Mainboard_Messages)message_id)
+            {
+                case API_Device_To_Mainboard_Messages.Bit:
+                    Analyze_incoming_bit_message(packet, packet[COM_PACKET_INDEX_MESSAGE_SIZE], packet[COM_PACKET_INDEX_MESSAGE_TYPE], message_id, packet[COM_PACKET_INDEX_INDICATION_1], packet[COM_PACKET_INDEX_INDICATION_2]);
+                    break;
+                case API_Device_To_Mainboard_Messages.Eeprom_string_get:
+                    Analyze_incoming_eeprom_string_get_message(packet, packet[COM_PACKET_INDEX_MESSAGE_SIZE], packet[COM_PACKET_INDEX_MESSAGE_TYPE], message_id, packet[COM_PACKET_INDEX_INDICATION_1], packet[COM_PACKET_INDEX_INDICATION_2]);
+                    break;
+                default:
+                    CommunicationDevice.Store_data_words(packet, Response_info[message_id]);
+                    break;
+            }
         }
 
         /// <summary>
@@ -51,7 +74,7 @@ namespace Server
         /// </summary>
         public virtual void Analyze_incoming_bit_message(byte[] incoming_packet, int message_size, int packet_type, int message_id, int indication_byte_1, int indication_byte_2)
         {
-            Store_data_words(incoming_packet);
+            CommunicationDevice.Store_data_words(incoming_packet, Response_info[message_id]);
         }
 
         /// <summary>
@@ -62,21 +85,9 @@ namespace Server
         {
             int size = incoming_packet[COM_PACKET_INDEX_MESSAGE_SIZE];
             string[] strings = Encoding.ASCII.GetString(incoming_packet, COM_PACKET_INDEX_INDICATION_2 + 1, size - COM_PACKET_INDEX_INDICATION_2 - 2).Split('\0');
-            ResponseInfoType response_info = Response_info[incoming_packet[COM_PACKET_INDEX_MESSAGE_ID]];
+            ResponseInfoType response_info = Response_info[message_id];
             for (int k = 0; k < strings.Length && k < response_info.api_parameters.Length; k++)
                 response_info.api_parameters[k].parameter_string = strings[k];
-        }
-
-        /// <summary>
-        /// Keeps the reply's data words, big-endian, in the Response_info of its message id.
-        /// </summary>
-        protected void Store_data_words(byte[] packet)
-        {
-            int size = packet[COM_PACKET_INDEX_MESSAGE_SIZE];
-            ResponseInfoType response_info = Response_info[packet[COM_PACKET_INDEX_MESSAGE_ID]];
-            response_info.api_message_id = packet[COM_PACKET_INDEX_MESSAGE_ID];
-            for (int index = COM_PACKET_INDEX_INDICATION_2 + 1, k = 0; index + 1 < size - 1 && k < response_info.api_parameters.Length; index += 2, k++)
-                response_info.api_parameters[k].parameter = GlobalFunctions.Convert_byte_array_to_ushort_value(packet, index);
         }
     }
 }
