@@ -1,7 +1,9 @@
 // Stand-in for the robot's mainboard, which these machines lack. It answers the API messages that
 // the back end sends from its own state: Dummy, Telemetry (battery and state words),
 // Eeprom_string_get (version and serial strings), Bit (the results that its caller configured for
-// a test id) and Software_Version_Burn.
+// a test id) and Software_Version_Burn, after which it acts as the loader: it stores what is
+// written into its flash buffer and answers the CRC of a range, until the loader's finish.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -31,6 +33,8 @@ namespace StandIns
         public string Robot_serial_number = "RS0000000001";
         public string Mainboard_serial_number = "M0000000001";
         public readonly Dictionary<int, Bit_result> Bit_results = new Dictionary<int, Bit_result>();
+        public byte[] Flash_buffer = Enumerable.Repeat((byte)0xFF, 0x100000).ToArray();
+        public bool Loader_mode;
 
         public RobotStandIn(string port_name = "ROBOT") : base(port_name)
         {
@@ -40,11 +44,19 @@ namespace StandIns
         {
             byte message_id = written[3];
             byte[] data = Data(written);
+            if (Loader_mode)
+            {
+                Answer_loader(message_id, data);
+                return;
+            }
             switch ((API_Device_To_Mainboard_Messages)message_id)
             {
                 case API_Device_To_Mainboard_Messages.Dummy:
+                    Send_reply(message_id, null);
+                    break;
                 case API_Device_To_Mainboard_Messages.Software_Version_Burn:
                     Send_reply(message_id, null);
+                    Loader_mode = true;
                     break;
                 case API_Device_To_Mainboard_Messages.Telemetry:
                     Send_reply(message_id, Words(new[] { Battery_voltage, State }));
@@ -64,6 +76,45 @@ namespace StandIns
                     List<int> words = new List<int> { result.Inputs.Length, (int)(result.Errors >> 16), (int)result.Errors, (int)(result.Warnings >> 16), (int)result.Warnings };
                     words.AddRange(result.Inputs.Concat(result.Outputs));
                     Send_reply(message_id, Words(new[] { 0, words.Count }.Concat(words)));
+                    break;
+            }
+        }
+
+        private static int Big_endian(byte[] data, int index)
+        {
+            return data[index] << 24 | data[index + 1] << 16 | data[index + 2] << 8 | data[index + 3];
+        }
+
+        /// <summary>
+        /// The loader answers in raw bytes: acknowledge, refuse, or a CRC in 4 bytes.
+        /// </summary>
+        private void Answer_loader(byte command, byte[] data)
+        {
+            switch (command)
+            {
+                case RkSoftwareProgrammer.LOADER_START:
+                    Send_raw(RkSoftwareProgrammer.LOADER_ACKNOWLEDGE);
+                    break;
+                case RkSoftwareProgrammer.LOADER_WRITE:
+                    int offset = Big_endian(data, 0);
+                    if (offset < 0 || offset + data.Length - 4 > Flash_buffer.Length)
+                    {
+                        Send_raw(RkSoftwareProgrammer.LOADER_REFUSE);
+                        break;
+                    }
+                    Array.Copy(data, 4, Flash_buffer, offset, data.Length - 4);
+                    Send_raw(RkSoftwareProgrammer.LOADER_ACKNOWLEDGE);
+                    break;
+                case RkSoftwareProgrammer.LOADER_CRC:
+                    uint crc = Packer.Crc32(Flash_buffer, Big_endian(data, 0), Big_endian(data, 4));
+                    Send_raw((byte)(crc >> 24), (byte)(crc >> 16), (byte)(crc >> 8), (byte)crc);
+                    break;
+                case RkSoftwareProgrammer.LOADER_FINISH:
+                    Send_raw(RkSoftwareProgrammer.LOADER_ACKNOWLEDGE);
+                    Loader_mode = false;
+                    break;
+                default:
+                    Send_raw(RkSoftwareProgrammer.LOADER_REFUSE);
                     break;
             }
         }
