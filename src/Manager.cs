@@ -635,7 +635,7 @@ namespace Server
                         DataRow row = SQL_testing_table_type.TVP_test.NewRow();
                         row["TestName"] = test.Test_name;
                         row["RobotType"] = test.Robot_type.GetHashCode();
-                        row["RobotConfiguration"] = string.Concat(test.Robot_configuration.Select(configuration => configuration + ","));
+                        row["RobotConfiguration"] = test.Robot_configuration?.Aggregate("", (text, configuration) => text + configuration + ",");
                         row["RequiredLoops"] = test.Required_loops;
                         row["RequiredTime"] = test.Required_time;
                         row["SoftwareReleaseID"] = test.Software_release_id;
