@@ -1702,14 +1702,16 @@ namespace Server {
         if (new_timeout > 0) {
           new_end_time = DateTime.Now.AddSeconds(new_timeout);
         }
-        // The duplicate check takes and releases the mutex by itself, before the lock below is
-        // taken. Another thread can add the same bytes between the two locks.
-        if (Packet_exist(new_value) == true)
+        // The mutex is held from the duplicate check to the add, so no other thread can add the
+        // same bytes in between; its owner may take it again inside Packet_exist.
+        mutex.WaitOne();
+        if (Packet_exist(new_value) == true) {
+          mutex.ReleaseMutex();
           return;
+        }
         // The item constructor clamps the priority, so any int is accepted here.
         OutgoingPacketsQueueItem oqi = new OutgoingPacketsQueueItem(new_value, ref communication, new_priority, new_end_time);
 
-        mutex.WaitOne();
         m_items.Add(oqi);
         // The event is set while the mutex is still held, so the item is already in the list when
         // the waiting sender wakes.

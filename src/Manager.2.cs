@@ -416,8 +416,8 @@ namespace Server
                 foreach (DataRow row in data_table.Rows)
                 {
                     TestDeviceType device = new TestDeviceType();                    
-                    if (!(row["ID"] is DBNull)) device.Test_device_id = (int)row["ID"];
-                    if (!(row["ClientID"] is DBNull)) device.Test_device_id = (int)row["ClientID"];
+                    // DeviceID is the device's own id, the one that commands name; the row's ID
+                    // and ClientID are not device ids.
                     if (!(row["TestID"] is DBNull)) device.Test_id = (int)row["TestID"];
                     if (!(row["DeviceID"] is DBNull)) device.Test_device_id = (int)row["DeviceID"];
                     // Enum casts on boxed values need the column's stored type to match the enum's

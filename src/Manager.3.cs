@@ -122,6 +122,7 @@ namespace Server
             RobotType robot_type = RobotType.None;
             try
             {
+                if (robot_serial_number == null && Robot_info.Is_connected) robot_serial_number = Robot_info.Robot_serial_number;
                 List<string> data = API.PriorityAPI.Get_all_robot_data_from_priority(robot_serial_number);
 
                 if (data.Count() > 19)

@@ -327,14 +327,15 @@ namespace Server
                         try
                         {
                             stm_software_programmer.Start(true, update_version_data);
+                            stm_software_programmer.Software_version_program_start();
+                            update_result = stm_software_programmer.m_result;
                         }
                         catch (Exception e)
                         {
+                            // A programmer that fails to start leaves the burn failed, reported below.
+                            Catch_exception(e, "Burn_new_software_verion");
                             update_result = 1;
                         }
-                        stm_software_programmer.Start(true, update_version_data);
-                        stm_software_programmer.Software_version_program_start();
-                        update_result = stm_software_programmer.m_result;
                         // Reopening the port is tried up to five times, with a wait between tries,
                         // because the robot may still be rebooting after the flash.
                         bool connection_ok = false;
@@ -348,7 +349,10 @@ namespace Server
                             Thread.Sleep(ROBOT_CHECK_CONNECTION_ROBOT_DISCONNECTED_DEFAULT_TIME);
                         }
                         if (!connection_ok)
+                        {
                             Publish(new BurningResponseEvent(false, "Can't Open Comport"));
+                            break;
+                        }
                         Thread.Sleep(ROBOT_CHECK_CONNECTION_ROBOT_DISCONNECTED_DEFAULT_TIME);
                         Get_robot_telemetry();
                         Thread.Sleep(1500);
@@ -419,6 +423,7 @@ namespace Server
                         else
                         {
                             Publish(new BurningResponseEvent(false, "You must choose rks file or files contains monitor or controller"));
+                            Robot_api.Communication_device.Open(5, false);
                             return;
                         }
 
@@ -429,10 +434,12 @@ namespace Server
                         RkSoftwareProgrammer softwareProgrammer = new RkSoftwareProgrammer(ref Robot_api.Communication_device);
                         List<Packer.Fw_file> fw_info = Packer.Unpack_fw_info(file_byte_data.ToArray());
                         // An empty firmware list means the package could not be unpacked, so the
-                        // burn stops before the robot is put into programming mode.
+                        // burn stops before the robot is put into programming mode, with the port
+                        // open again for normal robot traffic.
                         if (fw_info.Count == 0)
                         {
                             Publish(new BurningResponseEvent(false, "Cannot generate burning file"));
+                            Robot_api.Communication_device.Open(5, false);
                             return;
                         }
                         softwareProgrammer.Communication_device.Open(5, false);
@@ -547,8 +554,7 @@ namespace Server
 
         /// <summary>
         /// Sends each test's summary and measured values as table-valued parameters in a single
-        /// usp_InsertClientTestResult call. Errors are swallowed, so a failed upload leaves no
-        /// trace.
+        /// usp_InsertClientTestResult call. A failed upload is logged and the user is notified.
         /// </summary>
         public static void Run_insert_client_test_result_stored_procedure(List<GlobalVariables.TestType> tests)
         {
@@ -613,7 +619,8 @@ namespace Server
                 }
                 catch (Exception e)
                 {
-
+                    Send_notifications("The test results were not saved.");
+                    Catch_exception(e, "Run_insert_client_test_result_stored_procedure");
                 }
             }
         }
@@ -727,6 +734,8 @@ namespace Server
                 }
                 catch (Exception e)
                 {
+                    Send_notifications("The test was not created.");
+                    Catch_exception(e, "Run_build_test_stored_procedure");
                 }
             }
         }

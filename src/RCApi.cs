@@ -23,18 +23,21 @@ namespace Server
                 int num_payload_params = Convert_byte_array_to_ushort_value(
                     incoming_packet, 8);
 
-                for (int i = 0; i <= num_payload_params; i++)
+                // Every word that the reply carries is read, and at least as many as its count
+                // states, so no slot keeps a value from an earlier reply.
+                for (int i = 0; i <= num_payload_params || 8 + i * 2 + 1 < incoming_packet[1] - 1; i++)
                 {
                     try
                     {
                         // Slot i+1 is read from byte offset 8+2i, so slot 1 holds the same word as
-                        // the loop count. Values are sign-converted to short here, so later masks
+                        // the stated count. Values are sign-converted to short here, so later masks
                         // must strip the sign extension.
                         Response_info[3].api_parameters[i + 1].parameter = Convert_ushort_to_short(Convert_byte_array_to_ushort_value(incoming_packet, 8 + i * 2));
                     }
                     catch
                     {
                         //Out of bounds exception if response is partially filled, this stops the report event from firing
+                        return;
                     }
                 }
 

@@ -18,13 +18,15 @@ namespace Server
             {
                 long num_of_params = GlobalFunctions.Convert_byte_array_to_ushort_value(incoming_packet, 0x08);
                 int i = 0x0;
-                while (i <= num_of_params)
+                // Every word that the reply carries is read, and at least as many as its count
+                // states; a reply shorter than its count is partly filled and reports nothing.
+                while (i <= num_of_params || 0x08 + (i * 0x02) + 0x01 < num_of_bytes)
                 {
                     try
                     {
                         Response_info[0x03].api_parameters[i + 1].parameter = GlobalFunctions.Convert_ushort_to_short(GlobalFunctions.Convert_byte_array_to_ushort_value(incoming_packet, 0x08 + (i * 0x02)));
                     }
-                    catch { }
+                    catch { return; }
                     i = i + 1;
                 }
                 long num_of_out_params;

@@ -167,6 +167,20 @@ namespace Server.Tests
         }
 
         [Fact]
+        public void A_store_that_the_server_refuses_notifies_the_user()
+        {
+            Manager.Sql_server_connect();
+            Server.Running = false;
+            using (Published_events published = new Published_events())
+            {
+                Manager.Run_build_test_stored_procedure(new List<TestType> { New_test() });
+                Manager.Run_insert_client_test_result_stored_procedure(new List<TestType> { New_test() });
+
+                Assert.Equal(new[] { "The test was not created.", "The test results were not saved." }, published.Of<UserNotificationEvent>().Select(notification => notification.Message));
+            }
+        }
+
+        [Fact]
         public void Nothing_is_stored_without_a_remote_connection()
         {
             Manager.Database_api = new SqlAPI(new SqlParamType("local", "", "", "", "", SQL_SERVER_TESTING));

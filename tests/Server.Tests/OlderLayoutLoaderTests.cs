@@ -69,6 +69,8 @@ namespace Server.Tests
             tests.Rows.Add(7, "Drive", 2, "1,3,", TimeSpan.FromMinutes(5), "42");
             DataTable devices = Table(("ID", typeof(int)), ("ClientID", typeof(int)), ("TestID", typeof(int)), ("DeviceID", typeof(int)), ("DeviceType", typeof(int)), ("RobotType", typeof(int)), ("DeviceName", typeof(string)), ("DefaultCOM", typeof(string)));
             devices.Rows.Add(1, 1, 7, 3, (int)DeviceType.Ate, (int)RobotType.RC_robot, "Garden", "COM 4");
+            // A device without its own id: its row id and client id are no device id.
+            devices.Rows.Add(2, 9, 7, DBNull.Value, (int)DeviceType.Robot, (int)RobotType.RC_robot, "Robot", "COM3");
             Manager.Insert_tests_type_table_to_list(tests);
             Manager.Insert_test_devices_table_to_list(devices);
         }
@@ -86,7 +88,8 @@ namespace Server.Tests
             TestType test = Assert.Single(Tests_type_table);
             Assert.Equal(("Drive", 2, 42, TimeSpan.FromMinutes(5)), (test.Test_name, test.Robot_type, test.Software_release_id, test.Required_time));
             Assert.Equal(new[] { 1, 3 }, test.Robot_configuration);
-            TestDeviceType device = Assert.Single(test.Devices);
+            Assert.Equal(new[] { 3, 0 }, test.Devices.Select(loaded => loaded.Test_device_id));
+            TestDeviceType device = test.Devices[0];
             Assert.Equal((3, DeviceType.Ate, RobotType.RC_robot, "COM4"), (device.Test_device_id, device.Device_type, device.Robot_type, device.Default_com));
             Assert.Equal(new[] { "Open garden", "Close garden" }, test.Test_commands.Select(command => command.Command_name));
             // A text over 255 leaves the byte at 0, and a device id that the test lacks leaves no device.

@@ -71,6 +71,24 @@ namespace Server.Tests
         [Theory]
         [InlineData(RobotType.RS_robot)]
         [InlineData(RobotType.RC_robot)]
+        public void Bit_reply_is_read_to_its_end_and_one_shorter_than_its_count_reports_nothing(RobotType robot_type)
+        {
+            Load_bit_tables(robot_type);
+            RobotAPI robot = Robot(robot_type);
+            using (Published_events published = new Published_events())
+            {
+                // A count of the two outputs alone, smaller than the words that follow it.
+                Analyze_bit(robot, Packets.Reply(3, Packets.Words(0, 2, 1, 0, 0b101, 1, 0, 55, 700, 0xFFFE)));
+                Analyze_bit(robot, Packets.Reply(3, Packets.Words(0, 8, 1, 0, 0b100)));
+
+                TestResultEvent result = Assert.Single(published.Of<TestResultEvent>());
+                Assert.Equal(new[] { 2, 1, 0b101, 0x10000, 55, 700, -2 }, result.Param_values);
+            }
+        }
+
+        [Theory]
+        [InlineData(RobotType.RS_robot)]
+        [InlineData(RobotType.RC_robot)]
         public void Result_only_reply_reports_a_test_not_performed(RobotType robot_type)
         {
             Load_bit_tables(robot_type);
