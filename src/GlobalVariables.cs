@@ -1710,9 +1710,9 @@ namespace Server {
           return;
         }
         // The item constructor clamps the priority, so any int is accepted here.
-        OutgoingPacketsQueueItem oqi = new OutgoingPacketsQueueItem(new_value, ref communication, new_priority, new_end_time);
+        OutgoingPacketsQueueItem queue_item = new OutgoingPacketsQueueItem(new_value, ref communication, new_priority, new_end_time);
 
-        m_items.Add(oqi);
+        m_items.Add(queue_item);
         // The event is set while the mutex is still held, so the item is already in the list when
         // the waiting sender wakes.
         m_outgoing_communication_auto_reset_event.Set();

@@ -71,10 +71,10 @@ namespace Server
 
                 //Normally this is the list of descriptions relating to each proceeding value returned by the API
 
-                foreach (BitTestInputParam BitTestInputParam in Bit_input_params_table)
+                foreach (BitTestInputParam input_param in Bit_input_params_table)
                 {
                     //Look up the number of actual Names to append after the default names
-                    if (BitTestInputParam.Bit_id == Bit_test_id && BitTestInputParam.robot_type == (int)Manager.Robot_info.Robot_type)
+                    if (input_param.Bit_id == Bit_test_id && input_param.robot_type == (int)Manager.Robot_info.Robot_type)
                     {
                         // Input values start at slot 7, right after the fixed header.
                         for (int i = 0; i < num_input_params; i++)
@@ -83,7 +83,7 @@ namespace Server
                             int param_value;
                             try
                             {
-                                param_name = (string)BitTestInputParam.input_params[i + 1].param_name;//Plus 1 to account for table index starting at 1
+                                param_name = (string)input_param.input_params[i + 1].param_name;//Plus 1 to account for table index starting at 1
                                 param_value = (int)Response_info[3].api_parameters[7 + i].parameter; //7 parameters + the number of actual parameter already read
                             }
                             catch (System.IndexOutOfRangeException)
@@ -108,15 +108,15 @@ namespace Server
 
                 //Normally this is the list of descriptions relating to each proceeding value returned by the API
 
-                foreach (BitTestOutputParam BitTestOutputParam in Bit_output_params_table)
+                foreach (BitTestOutputParam output_param in Bit_output_params_table)
                 {
                     //Look up the number of actual Names to append after the default names
-                    if (BitTestOutputParam.Bit_id == Bit_test_id && BitTestOutputParam.robot_type == (int)Manager.Robot_info.Robot_type)
+                    if (output_param.Bit_id == Bit_test_id && output_param.robot_type == (int)Manager.Robot_info.Robot_type)
                     {
                         // A negative input count, possible because slots are signed, is treated as
                         // zero so outputs still start at slot 7.
                         long input_param_offset = num_input_params > 0 ? num_input_params : 0;
-                        for (int i = 0; i < BitTestOutputParam.output_param_names.Count; i++)
+                        for (int i = 0; i < output_param.output_param_names.Count; i++)
                         {
                             int param_value;
                             try
@@ -133,7 +133,7 @@ namespace Server
                             {
                                 break;
                             }
-                            names.Add((string)BitTestOutputParam.output_param_names[i]);
+                            names.Add((string)output_param.output_param_names[i]);
                             values.Add(param_value);
                         }
                     }
