@@ -84,7 +84,7 @@ namespace Server
                         bit_test_input_param.api_version_id = tempBit.api_version_id;
 
                         //add input parameter to table
-                        for (int i = 1; i <= 50; i++)
+                        for (int i = 1; i <= SMART_TEST_MAX_INPUT_PARAM; i++)
                         {
                             if (!(row["Input Param " + i + " Name"] is DBNull))
                             {
@@ -131,7 +131,7 @@ namespace Server
                         bit_test_output_param.test_name = tempBit.Test_name;
 
                         //add output parameter to table
-                        for (int i = 1; i <= 100; i++)
+                        for (int i = 1; i <= SMART_TEST_MAX_OUTPUT_PARAM; i++)
                         {
                             if (!(row["Output Param " + i + " Name"] is DBNull))
                             {

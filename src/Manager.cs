@@ -815,7 +815,7 @@ namespace Server
                     // Input parameters are read in order from 1 to 50 and stop at the first empty
                     // name, so a gap hides every parameter after it. A named parameter with a
                     // DBNull value throws on the int cast.
-                    for (int i = 1; i <= 50; ++i)
+                    for (int i = 1; i <= GlobalVariables.SMART_TEST_MAX_INPUT_PARAM; ++i)
                     {
                         if (row["Input Param " + i + " Name"] != DBNull.Value)
                         {
@@ -855,7 +855,7 @@ namespace Server
                         param.test_name = (string)row["Test Name"].ToString();
                     // Output parameter names are read the same way, from 1 to 100, stopping at the
                     // first empty one.
-                    for (int i = 1; i <= 100; ++i)
+                    for (int i = 1; i <= GlobalVariables.SMART_TEST_MAX_OUTPUT_PARAM; ++i)
                     {
                         if (row["Output Param " + i + " Name"] != DBNull.Value)
                         {

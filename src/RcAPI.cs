@@ -14,18 +14,18 @@ namespace Server
     int indication_byte_1,           //in API response 
     int indication_byte_2)
         {
-            Response_info[3].api_parameters[0].parameter = Convert_byte_array_to_ushort_value(incoming_packet, 6);
+            Response_info[3].api_parameters[0].parameter = Convert_byte_array_to_ushort_value(incoming_packet, API_MSG_TYPE_BIT_INDEX_BIT_RESULT);
 
             // A reply must carry more than eight bytes after the length adjustment to hold test
             // data. Otherwise the fault branch reports only the status word from parameter 0.
-            if (incoming_packet[1] - 1 > 8)
+            if (incoming_packet[COM_PACKET_INDEX_MESSAGE_SIZE] - 1 > 8)
             {
                 int num_payload_params = Convert_byte_array_to_ushort_value(
                     incoming_packet, 8);
 
                 // Every word that the reply carries is read, and at least as many as its count
                 // states, so no slot keeps a value from an earlier reply.
-                for (int i = 0; i <= num_payload_params || 8 + i * 2 + 1 < incoming_packet[1] - 1; i++)
+                for (int i = 0; i <= num_payload_params || 8 + i * 2 + 1 < incoming_packet[COM_PACKET_INDEX_MESSAGE_SIZE] - 1; i++)
                 {
                     try
                     {

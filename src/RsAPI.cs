@@ -10,9 +10,9 @@ namespace Server
         public override void Analyze_incoming_bit_message(byte[] incoming_packet, int message_size, int packet_type, int message_id, int indication_byte_1, int indication_byte_2)
         {
             
-                Response_info[0x03].api_parameters[0].parameter = GlobalFunctions.Convert_byte_array_to_ushort_value(incoming_packet, 0x06);
-                Robot_bit_test_result = GlobalFunctions.Convert_byte_array_to_ushort_value(incoming_packet, 0x06);
-                long num_of_bytes = incoming_packet[0x01] - 1;
+                Response_info[0x03].api_parameters[0].parameter = GlobalFunctions.Convert_byte_array_to_ushort_value(incoming_packet, API_MSG_TYPE_BIT_INDEX_BIT_RESULT);
+                Robot_bit_test_result = GlobalFunctions.Convert_byte_array_to_ushort_value(incoming_packet, API_MSG_TYPE_BIT_INDEX_BIT_RESULT);
+                long num_of_bytes = incoming_packet[COM_PACKET_INDEX_MESSAGE_SIZE] - 1;
                 // more than just test result is in the returned packet, parameters received for passed test            
             if ( num_of_bytes > 0x08)
             {
