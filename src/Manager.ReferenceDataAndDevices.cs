@@ -7,8 +7,6 @@ using System.Linq;
 using System.Management;
 using System.Threading;
 using System.Windows.Forms;
-using static Server.API.PriorityAPI;
-using static Server.Data_History.RcDataHistoryAPI;
 using static Server.GlobalVariables;
 namespace Server
 {
@@ -77,7 +75,7 @@ namespace Server
                 Add_line_to_log_file("Data History check Connection", result.ToString());
                 return result;
             }
-            catch (Exception) { return default; }
+            catch (Exception) { return false; }
         }
 
         public static bool Check_priority_connection()
@@ -87,14 +85,14 @@ namespace Server
                 List<string> result = API.PriorityAPI.Get_all_robot_data_from_priority("RC1751024068", 3000);
                 Add_line_to_log_file("Data History priority Connection", result[0]);
                 if (result[0].Split('=')[1] == "220")
-                    return default;
+                    return false;
                 if (result[0].Split('=')[1] == "250")
-                    return default;
+                    return false;
                 else if (result[0] == "The remote name could not be resolved: 'testersmain.synodor.com'")
-                    return default;
+                    return false;
                 return true;
             }
-            catch (Exception) { return default; }
+            catch (Exception) { return false; }
         }
 
         public static bool Check_robot_serial_vs_priority(string robot_serial_number = null)
@@ -243,15 +241,12 @@ namespace Server
         public static bool Docking_station_Set_signal_type(DockingStationAPI.WireSignalType wires_signal)
         {
             if (Docking_station_api == null) return false;
-            bool status = Docking_station_api.Set_signal_type(wires_signal);
-
-            return status;
+            return Docking_station_api.Set_signal_type(wires_signal);
         }
         public static bool Set_garden_parameters(AteAPI.GardenType garden_type, AteAPI.GardenLength garden_length, AteAPI.WireThickness wire_thicknes = AteAPI.WireThickness.One_ohm, bool open = true)
         {
             if (Ate_api == null) return false;
-            bool status = Ate_api.Ate_config_garden(garden_type,garden_length,wire_thicknes,open);
-            return status;
+            return Ate_api.Ate_config_garden(garden_type,garden_length,wire_thicknes,open);
         }
         public static bool Motor_parameters(AteAPI.MotorDirection Motor_left_direction, AteAPI.MotorDirection motor_right_direction, int Left_pwm, int Right_pwm)
         {

@@ -13,7 +13,6 @@ using System.Data;
 using System.Linq;
 using Newtonsoft.Json;
 using Server.Events;
-using Server;
 using System.IO.Compression;
 
 namespace Server
@@ -390,7 +389,6 @@ namespace Server
                         if (path.EndsWith(".hex") || path.EndsWith(".bin"))
                         {
                             force = true;
-                            string temp_bin_file = String.Empty;
                             string rks_file_name = "rks_temp.rks";
                             List<GlobalVariables.PackerFile> packer_files = new List<GlobalVariables.PackerFile>();
                             // A .hex file is copied to the temp folder and converted to .bin
@@ -400,8 +398,7 @@ namespace Server
                                 File.Copy(path, "C:\\RenbeLio\\Robotools\\Project\\Files\\Temp\\" + Path.GetFileName(path), true);
                                 path = "C:\\RenbeLio\\Robotools\\Project\\Files\\Temp\\" + Path.GetFileName(path);
                                 Packer.Convert_hex_file_to_bin_file(path);
-                                temp_bin_file = Path.ChangeExtension(path, null) + ".bin";
-                                path = temp_bin_file;
+                                path = Path.ChangeExtension(path, null) + ".bin";
                             }
 
                             // The target is picked from words in the file path. The monitor image
@@ -544,9 +541,9 @@ namespace Server
                     // The client is identified by the numeric value of the project type enum.
                     SQL_testing_table_type.Proc_parameters.Add("@ClientID", Project_type.GetHashCode());
 
-                    Dictionary<string, object> test = (Database_api as API.SqlAPI).RunStoredProc("dbo.usp_GetTest", SQL_testing_table_type.Proc_parameters, SQL_testing_table_type.Stored_proc_output_param);
+                    (Database_api as API.SqlAPI).RunStoredProc("dbo.usp_GetTest", SQL_testing_table_type.Proc_parameters, SQL_testing_table_type.Stored_proc_output_param);
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                 }
             }
@@ -615,7 +612,7 @@ namespace Server
                     SQL_testing_table_type.Proc_parameters.Add("@TVP_ClientTestResult", SQL_testing_table_type.TVP_client_test_result);
                     SQL_testing_table_type.Proc_parameters.Add("@TVP_ClientTestResultDetails", SQL_testing_table_type.TVP_client_test_result_details);
 
-                    Dictionary<string, object> result = (Database_api as API.SqlAPI).RunStoredProc("dbo.usp_InsertClientTestResult", SQL_testing_table_type.Proc_parameters, SQL_testing_table_type.Stored_proc_output_param);
+                    (Database_api as API.SqlAPI).RunStoredProc("dbo.usp_InsertClientTestResult", SQL_testing_table_type.Proc_parameters, SQL_testing_table_type.Stored_proc_output_param);
                 }
                 catch (Exception e)
                 {
@@ -729,7 +726,7 @@ namespace Server
                     SQL_testing_table_type.Proc_parameters.Add("@TVP_TestCommand", SQL_testing_table_type.TVP_test_command);
                     SQL_testing_table_type.Proc_parameters.Add("@TVP_TestCommandParams", SQL_testing_table_type.TVP_test_command_params);
 
-                    Dictionary<string, object> result = (Database_api as API.SqlAPI).RunStoredProc("dbo.usp_BuildTest", SQL_testing_table_type.Proc_parameters, SQL_testing_table_type.Stored_proc_output_param);
+                    (Database_api as API.SqlAPI).RunStoredProc("dbo.usp_BuildTest", SQL_testing_table_type.Proc_parameters, SQL_testing_table_type.Stored_proc_output_param);
 
                 }
                 catch (Exception e)
@@ -770,14 +767,10 @@ namespace Server
         {
             // Loads every configured table into memory through its save function, and records
             // every table except Mail Configuration, with its last updated time, for local backup.
-            DateTime last_updated_date_time = new DateTime();
-
-            DataTable table = new DataTable();
             foreach (GlobalVariables.DbTablesType tables in Db_tables)
             {
-                table = new DataTable();
                 db_handler.Database_initial_catalog = tables.Db_name;
-                table = db_handler.Get_table(tables.Table_name, tables.Column_name_for_sorting);
+                DataTable table = db_handler.Get_table(tables.Table_name, tables.Column_name_for_sorting);
                 tables.Save_table_function(table);
                 if (tables.Table_name != "[Mail Configuration]")
                     Remote_sql_server_tables_to_backup.Add(new GlobalVariables.LocalDatabaseBackupType(tables.Db_name, tables.Table_name, table, db_handler.Get_last_updated_date_time(tables.Table_name)));
@@ -803,7 +796,7 @@ namespace Server
                     if (row["Test ID"] != DBNull.Value)
                         param.Bit_id = (int)row["Test ID"];
                     if (row["Test Name"] != DBNull.Value)
-                        param.test_name = (string)row["Test Name"].ToString();
+                        param.test_name = row["Test Name"].ToString();
                     if (row["Software Release ID"] != DBNull.Value)
                         param.software_release_id = (int)row["Software Release ID"];
                     if (row["Software Test ID"] != DBNull.Value)
@@ -852,7 +845,7 @@ namespace Server
                     if (row["Test ID"] != DBNull.Value)
                         param.Bit_id = (int)row["Test ID"];
                     if (row["Test Name"] != DBNull.Value)
-                        param.test_name = (string)row["Test Name"].ToString();
+                        param.test_name = row["Test Name"].ToString();
                     // Output parameter names are read the same way, from 1 to 100, stopping at the
                     // first empty one.
                     for (int i = 1; i <= GlobalVariables.SMART_TEST_MAX_OUTPUT_PARAM; ++i)

@@ -83,7 +83,7 @@ namespace Server
                             int param_value;
                             try
                             {
-                                param_name = (string)input_param.input_params[i + 1].param_name;//Plus 1 to account for table index starting at 1
+                                param_name = input_param.input_params[i + 1].param_name;//Plus 1 to account for table index starting at 1
                                 param_value = (int)Response_info[3].api_parameters[7 + i].parameter; //7 parameters + the number of actual parameter already read
                             }
                             catch (System.IndexOutOfRangeException)
@@ -133,7 +133,7 @@ namespace Server
                             {
                                 break;
                             }
-                            names.Add((string)output_param.output_param_names[i]);
+                            names.Add(output_param.output_param_names[i]);
                             values.Add(param_value);
                         }
                     }

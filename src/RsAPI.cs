@@ -53,8 +53,8 @@ namespace Server
                 param_values_list.Add(((int)test_warnings));
                 foreach (GlobalVariables.BitTestInputParam item in GlobalVariables.Bit_input_params_table)
                 {
-                    if ((((item.Bit_id == RobotAPI.Bit_test_id) &&
-                        ((item.robot_type == ((int)Manager.Robot_info.Robot_type)))) && (true)))
+                    if (item.Bit_id == RobotAPI.Bit_test_id &&
+                        item.robot_type == (int)Manager.Robot_info.Robot_type)
                     {
                         for (int index = 0; index < num_of_in_params &&
                             index + 0x01 < item.input_params.Count() &&
@@ -67,8 +67,8 @@ namespace Server
                 }
                 foreach (GlobalVariables.BitTestOutputParam item in GlobalVariables.Bit_output_params_table)
                 {
-                    if ((((item.Bit_id == RobotAPI.Bit_test_id) &&
-                        (true)) && ((item.robot_type == ((int)Manager.Robot_info.Robot_type)))))
+                    if (item.Bit_id == RobotAPI.Bit_test_id &&
+                        item.robot_type == (int)Manager.Robot_info.Robot_type)
                     {
                         for (int index = 0; index < item.output_param_names.Count &&
                             index + num_of_in_params + 0x07 >= 0 &&
