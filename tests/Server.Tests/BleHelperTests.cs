@@ -3,7 +3,7 @@ using Xunit;
 namespace Server.Tests
 {
     /// <summary>
-    /// Job 15: the driver flags are saved settings. The installs themselves need Windows.
+    /// The BLE helpers: the driver flags are saved settings. The installs themselves need Windows.
     /// </summary>
     public class BleHelperTests
     {

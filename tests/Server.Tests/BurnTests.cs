@@ -11,7 +11,7 @@ using static Server.GlobalVariables;
 namespace Server.Tests
 {
     /// <summary>
-    /// Job 14: burning firmware with the flash-tool stand-ins and the robot stand-in's loader,
+    /// Burning firmware with the flash-tool stand-ins and the robot stand-in's loader,
     /// and the package rules that the RK burn rests on.
     /// </summary>
     public class BurnTests : IDisposable

@@ -12,7 +12,8 @@ using static Server.Tests.Tables;
 namespace Server.Tests
 {
     /// <summary>
-    /// Jobs 1, 4, 5, 6 and 7 on the SQL Server stand-in.
+    /// Loading the test tables, reading the reference and software version tables, storing tests
+    /// and results, and the history database check, on the SQL Server stand-in.
     /// </summary>
     public class DatabaseTests
     {

@@ -10,8 +10,8 @@ using static Server.GlobalVariables;
 namespace Server.Tests
 {
     /// <summary>
-    /// Jobs 10 to 13 through Manager and the device APIs, on the device stand-ins, and the packet
-    /// rules of the link.
+    /// The docking station, the ATE, BIT results and the robot identity through Manager and the
+    /// device APIs, on the device stand-ins, and the packet rules of the link.
     /// </summary>
     public class DeviceTests
     {

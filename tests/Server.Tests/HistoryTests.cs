@@ -14,7 +14,7 @@ using static Server.Tests.Tables;
 namespace Server.Tests
 {
     /// <summary>
-    /// Jobs 8 and 9: the ERP checks on the Priority stand-in and the robot history on the SQL
+    /// The ERP checks on the Priority stand-in and the robot history on the SQL
     /// Server stand-in.
     /// </summary>
     public class HistoryTests : IDisposable

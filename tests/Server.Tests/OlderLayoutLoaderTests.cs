@@ -8,7 +8,7 @@ using static Server.GlobalVariables;
 namespace Server.Tests
 {
     /// <summary>
-    /// Jobs 2 and 3: the loaders of the older table layout, handed DataTables as a caller would.
+    /// The loaders of the older table layout, handed DataTables as a caller would.
     /// </summary>
     public class OlderLayoutLoaderTests
     {

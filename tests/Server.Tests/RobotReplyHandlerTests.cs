@@ -7,7 +7,8 @@ using static Server.GlobalVariables;
 namespace Server.Tests
 {
     /// <summary>
-    /// Jobs 12 and 13 at the handler level: the RS and RC analyzers handed reply packets.
+    /// BIT results and the robot identity at the handler level: the RS and RC analyzers handed
+    /// reply packets.
     /// </summary>
     public class RobotReplyHandlerTests
     {

@@ -9,7 +9,7 @@ using static Server.GlobalVariables;
 namespace Server.Tests
 {
     /// <summary>
-    /// Jobs 16 to 19: the queue, the JSON resolver, the two-key dictionary and the database value
+    /// The shared types: the queue, the JSON resolver, the two-key dictionary and the database value
     /// conversion.
     /// </summary>
     public class SharedTypesTests
